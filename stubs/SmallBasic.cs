@@ -135,12 +135,8 @@ namespace Microsoft.SmallBasic.Library
 
   public static class TextWindow
   {
-    static bool shown;
-
-    public static void PauseIfVisible()
-    {
-      if (shown) Console.ReadKey(true);
-    }
+    // Waits for a key only when the text window has been shown, and this program never shows it.
+    public static void PauseIfVisible() { }
   }
 
   public static class Program
